@@ -223,45 +223,45 @@ namespace BrireLor
                             else Instance.GetComponent<StatisticsManager>().Stats.SkillValueCategories[ID][ID2] = intQuantity;
                             break;
                         case "ra":
-                            ID3 = PartialInput.Substring(3, 2).IndexOf('_');
+                            ID3 = PartialInput.IndexOf('_') - 2;
                             ID = int.Parse(PartialInput.Substring(2, ID3));
-                            intQuantity = int.Parse(PartialInput.Substring(ID3));
+                            intQuantity = int.Parse(PartialInput.Substring(ID3 + 3));
                             Instance.GetComponent<StatisticsManager>().Stats.RespectForActor[ID] = intQuantity;
                             break;
                         case "aa":
-                            ID3 = PartialInput.Substring(2, 2).IndexOf('_');
+                            ID3 = PartialInput.IndexOf('_') - 2;
                             ID = int.Parse(PartialInput.Substring(2, ID3));
-                            intQuantity = int.Parse(PartialInput.Substring(ID3));
+                            intQuantity = int.Parse(PartialInput.Substring(ID3 + 3));
                             Instance.GetComponent<StatisticsManager>().Stats.AdmirationForActor[ID] = intQuantity;
                             break;
                         case "sa":
-                            ID3 = PartialInput.Substring(2, 2).IndexOf('_');
+                            ID3 = PartialInput.IndexOf('_') - 2;
                             ID = int.Parse(PartialInput.Substring(2, ID3));
-                            intQuantity = int.Parse(PartialInput.Substring(ID3));
+                            intQuantity = int.Parse(PartialInput.Substring(ID3 + 3));
                             Instance.GetComponent<StatisticsManager>().Stats.SuspicionOfActor[ID] = intQuantity;
                             break;
                         case "fr":
-                            ID3 = PartialInput.Substring(2, 2).IndexOf('_');
+                            ID3 = PartialInput.IndexOf('_') - 2;
                             ID = int.Parse(PartialInput.Substring(2, ID3));
-                            intQuantity = int.Parse(PartialInput.Substring(ID3));
+                            intQuantity = int.Parse(PartialInput.Substring(ID3 + 3));
                             Instance.GetComponent<StatisticsManager>().Stats.FactionRank[ID] = intQuantity;
                             break;
                         case "rb":
-                            ID3 = PartialInput.Substring(2, 2).IndexOf('_');
+                            ID3 = PartialInput.IndexOf('_') - 2;
                             ID = int.Parse(PartialInput.Substring(2, ID3));
-                            intQuantity = int.Parse(PartialInput.Substring(ID3));
+                            intQuantity = int.Parse(PartialInput.Substring(ID3 + 3));
                             Instance.GetComponent<StatisticsManager>().Stats.RegionalBounty[ID] = intQuantity;
                             break;
                         case "rf":
-                            ID3 = PartialInput.Substring(2, 2).IndexOf('_');
+                            ID3 = PartialInput.IndexOf('_') - 2;
                             ID = int.Parse(PartialInput.Substring(2, ID3));
-                            intQuantity = int.Parse(PartialInput.Substring(ID3));
+                            intQuantity = int.Parse(PartialInput.Substring(ID3 + 3));
                             Instance.GetComponent<StatisticsManager>().Stats.RegionalFame[ID] = intQuantity;
                             break;
                         case "bs":
-                            ID3 = PartialInput.Substring(2, 2).IndexOf('_');
+                            ID3 = PartialInput.IndexOf('_') - 2;
                             blendshapeString = PartialInput.Substring(2, ID3);
-                            intQuantity = int.Parse(PartialInput.Substring(ID3));
+                            floatQuantity = float.Parse(PartialInput.Substring(ID3 + 3));
                             Instance.GetComponent<BlendshapeLoader>().Blendshapes[blendshapeString] = floatQuantity;
                             break;
                         case "pl":
@@ -303,7 +303,7 @@ namespace BrireLor
                             Instance.GetComponent<BlendshapeLoader>().HairColorA = ID;
                             break;
                         case "mm":
-                            ID = int.Parse(PartialInput.Substring(2, 3));
+                            ID = int.Parse(PartialInput.Substring(2));
                             Instance.GetComponent<StatisticsManager>().Stats.MaxMagic = ID;
                             break;
                         case "nm":
@@ -312,11 +312,11 @@ namespace BrireLor
                             Instance.name = PartialInput.Substring(2).Replace("_", " ");
                             break;
                         case "ms":
-                            ID = int.Parse(PartialInput.Substring(2, 3));
+                            ID = int.Parse(PartialInput.Substring(2));
                             Instance.GetComponent<StatisticsManager>().Stats.MaxStamina = ID;
                             break;
                         case "mh":
-                            ID = int.Parse(PartialInput.Substring(2, 3));
+                            ID = int.Parse(PartialInput.Substring(2));
                             Instance.GetComponent<StatisticsManager>().Stats.MaxHealth = ID;
                             break;
                         case "ii":

@@ -5,7 +5,7 @@ namespace BrireLor
 {
     public class BlendshapeLoader : MonoBehaviour
     {
-        public Dictionary<string, float> Blendshapes;
+        public Dictionary<string, float> Blendshapes = new Dictionary<string, float>();
         public int HairstyleID;
         public int FacialHairID;
         public int FacialDetailID;
