@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace BrireLor
+{
+    public class CameraManager : MonoBehaviour
+    {
+        public GameObject ActiveCamera;
+    }
+}

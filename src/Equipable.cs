@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace BrireLor
+{
+    public class Equipable : MonoBehaviour
+    {
+        public string Slot;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace BrireLor
+{
+    public class StatisticsManager : MonoBehaviour
+    {
+        public Statistics Stats;
+        public ActorLoader ActorLoader;
+        public InventoryManager Inventory;
+    }
+}
