@@ -10,31 +10,28 @@ namespace BrireLor
     {
         public static string SampleActor = Path.Combine(AppContext.BaseDirectory, "actor.json");
 
-        public InstanceManager InstanceManager;
         public ActorLoader ActorLoader;
-        public GameObject Species;
         public GameObject[] Items;
 
         public Scene()
         {
             CameraManager cameraManager = new GameObject("Camera").AddComponent<CameraManager>();
             cameraManager.ActiveCamera = cameraManager.gameObject;
-            InstanceManager = new GameObject("InstanceManager").AddComponent<InstanceManager>();
             Items = new[] { MakeItem(1, "Sword", "Hand"), MakeItem(2, "Apple", null), MakeItem(3, "Cloak", "Back") };
 
-            Species = new GameObject("Human") { active = false };
-            StatisticsManager statsManager = Species.AddComponent<StatisticsManager>();
-            InventoryManager inventory = statsManager.Inventory = Species.AddComponent<InventoryManager>();
+            GameObject species = new GameObject("Human") { active = false };
+            StatisticsManager statsManager = species.AddComponent<StatisticsManager>();
+            InventoryManager inventory = statsManager.Inventory = species.AddComponent<InventoryManager>();
             inventory.ItemPrefabs = Items;
-            inventory.EquipmentManager = Species.AddComponent<EquipmentManager>();
-            inventory.ApparrelManager = Species.AddComponent<ApparrelManager>();
-            inventory.ApparrelManager.Apparrel = new[] { MakeChild(Species, "Scabbard"), MakeChild(Species, "CloakPiece") };
+            inventory.EquipmentManager = species.AddComponent<EquipmentManager>();
+            inventory.ApparrelManager = species.AddComponent<ApparrelManager>();
+            inventory.ApparrelManager.Apparrel = new[] { MakeChild(species, "Scabbard"), MakeChild(species, "CloakPiece") };
             inventory.ApparrelManager.ApparrelItemIDs = new[] { 1, 3 };
-            BlendshapeLoader blendshapes = Species.AddComponent<BlendshapeLoader>();
-            blendshapes.MeshRenderer = MakeChild(Species, "Body").AddComponent<SkinnedMeshRenderer>();
+            BlendshapeLoader blendshapes = species.AddComponent<BlendshapeLoader>();
+            blendshapes.MeshRenderer = MakeChild(species, "Body").AddComponent<SkinnedMeshRenderer>();
             blendshapes.MeshRenderer.sharedMesh = new Mesh { blendShapeCount = 48 };
 
-            GameObject playerAgent = MakeChild(Species, "PlayerAgent");
+            GameObject playerAgent = MakeChild(species, "PlayerAgent");
             playerAgent.active = false;
             Selector selector = playerAgent.AddComponent<Selector>();
             selector.Inventory = inventory;
@@ -44,8 +41,8 @@ namespace BrireLor
             selector.DefaultIcon = new Sprite();
 
             ActorLoader = new GameObject("ActorLoader").AddComponent<ActorLoader>();
-            ActorLoader.Species = Species;
-            ActorLoader.InstanceManager = InstanceManager;
+            ActorLoader.Species = species;
+            ActorLoader.InstanceManager = new GameObject("InstanceManager").AddComponent<InstanceManager>();
             ActorLoader.StartLocation = new GameObject("StartLocation").transform;
             ActorLoader.PlayerTracker = new GameObject("PlayerTracker");
             ActorLoader.IsPlayer = true;

@@ -27,7 +27,7 @@ namespace BrireLor.Tests
             Assert.Same(inventory.GetItemByID(3), actor.GetComponent<EquipmentManager>().Slots["Back"]);
             GameObject[] apparrel = actor.GetComponent<ApparrelManager>().Apparrel;
             Assert.Equal(new[] { false, true }, new[] { apparrel[0].active, apparrel[1].active });
-            Assert.Same(actor, scene.InstanceManager.Instances[actor.GetComponent<StatisticsManager>().Stats.InstanceID]);
+            Assert.Same(actor, scene.ActorLoader.InstanceManager.Instances[actor.GetComponent<StatisticsManager>().Stats.InstanceID]);
         }
 
         [Fact]
@@ -39,7 +39,7 @@ namespace BrireLor.Tests
             Assert.NotEqual(first.GetComponent<StatisticsManager>().Stats.InstanceID, second.GetComponent<StatisticsManager>().Stats.InstanceID);
             first.GetComponent<InventoryManager>().GetItemByID(2).GetComponent<InventoryItem>().PhysicalCondition = 30;
             Assert.Equal(0, second.GetComponent<InventoryManager>().GetItemByID(2).GetComponent<InventoryItem>().PhysicalCondition);
-            Assert.Empty(scene.Species.GetComponent<InventoryManager>().Inventory.Contents);
+            Assert.Empty(scene.ActorLoader.Species.GetComponent<InventoryManager>().Inventory.Contents);
             Assert.False(second.GetComponentInChildren<Selector>().gameObject.active);
         }
 
@@ -47,7 +47,7 @@ namespace BrireLor.Tests
         public void StartWithEmptyInputLoadsNothing()
         {
             Assert.Null(scene.Load(""));
-            Assert.Empty(scene.InstanceManager.Instances);
+            Assert.Empty(scene.ActorLoader.InstanceManager.Instances);
         }
 
         [Fact]
@@ -103,8 +103,8 @@ namespace BrireLor.Tests
             Assert.Equal(75, actor.GetComponent<InventoryManager>().GetItemByID(3).GetComponent<InventoryItem>().PhysicalCondition);
             Assert.True(actor.GetComponentInChildren<Selector>().gameObject.active);
             Assert.DoesNotContain(old, GameObject.sceneObjects);
-            Assert.Equal(loaded.InstanceID, scene.InstanceManager.CurrentPlayerInstanceID);
-            Assert.Same(actor, scene.InstanceManager.Instances[loaded.InstanceID]);
+            Assert.Equal(loaded.InstanceID, scene.ActorLoader.InstanceManager.CurrentPlayerInstanceID);
+            Assert.Same(actor, scene.ActorLoader.InstanceManager.Instances[loaded.InstanceID]);
         }
 
         [Fact]
