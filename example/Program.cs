@@ -117,9 +117,10 @@ namespace BrireLor
             Statistics stats = actor.GetComponent<StatisticsManager>().Stats;
             Vector3 position = actor.transform.position;
             Console.WriteLine($"{title}: {actor.name}, instance {stats.InstanceID}, at ({position.x}, {position.y}, {position.z}), health {stats.MaxHealth}, player {actor.GetComponentInChildren<Selector>().gameObject.active}");
-            foreach (KeyValuePair<int, int> item in actor.GetComponent<InventoryManager>().Inventory.Contents)
+            InventoryManager inventory = actor.GetComponent<InventoryManager>();
+            foreach (KeyValuePair<int, int> item in inventory.Inventory.Contents)
             {
-                Console.WriteLine($"  item {item.Key} ({actor.GetComponent<InventoryManager>().GetItemByID(item.Key).name}) x{item.Value}");
+                Console.WriteLine($"  item {item.Key} ({inventory.GetItemByID(item.Key).name}) x{item.Value}");
             }
         }
     }
