@@ -85,6 +85,16 @@ namespace BrireLor
             {
                 if (Instance.transform.GetChild(i).name == "PlayerAgent" && Instance.transform.GetChild(i).gameObject.active) stats.IsPlayer = true;
             }
+            stats.LocationX = Instance.transform.position.x;
+            stats.LocationY = Instance.transform.position.y;
+            stats.LocationZ = Instance.transform.position.z;
+            stats.RotationX = Instance.transform.eulerAngles.x;
+            stats.RotationY = Instance.transform.eulerAngles.y;
+            stats.RotationZ = Instance.transform.eulerAngles.z;
+            InventoryManager inventory = Instance.GetComponentInChildren<StatisticsManager>().Inventory;
+            stats.InventoryItemIDs = new List<int>(inventory.Inventory.Contents.Keys);
+            stats.InventoryItemQuantities = new List<int>(inventory.Inventory.Contents.Values);
+            stats.ActiveInventoryItemIDs = new List<int>(inventory.ApparrelManager.CurrentlyActiveIDs);
             string saveText = JsonUtility.ToJson(stats);
             Input = saveText;
         }
@@ -165,12 +175,15 @@ namespace BrireLor
             saveText += $"mm{Instance.GetComponentInChildren<StatisticsManager>().Stats.MaxMagic}/";
             saveText += $"ms{Instance.GetComponentInChildren<StatisticsManager>().Stats.MaxStamina}/";
             saveText += $"mh{Instance.GetComponentInChildren<StatisticsManager>().Stats.MaxHealth}/";
+            saveText += $"nm{Instance.GetComponentInChildren<StatisticsManager>().Stats.FirstName}_{Instance.GetComponentInChildren<StatisticsManager>().Stats.LastName}/";
             foreach (KeyValuePair<int, int> idAndQuantity in Instance.GetComponentInChildren<StatisticsManager>().Inventory.Inventory.Contents)
             {
                 if (idAndQuantity.Key != 0)
                 {
                     saveText += "iid" + idAndQuantity.Key.ToString("00");
                     saveText += "-icn" + Instance.GetComponentInChildren<StatisticsManager>().Inventory.GetItemByID(idAndQuantity.Key).GetComponent<InventoryItem>().PhysicalCondition.ToString("00"); ;
+                    saveText += "-iqt" + idAndQuantity.Value;
+                    saveText += "-ius" + (System.Array.IndexOf(Instance.GetComponentInChildren<StatisticsManager>().Inventory.ApparrelManager.CurrentlyActiveIDs, idAndQuantity.Key) >= 0).ToString();
                     saveText += "-/";
                 }
             }
@@ -274,6 +287,15 @@ namespace BrireLor
                                 }
                             }
                             break;
+                        case "lx":
+                            Instance.transform.position = new Vector3(float.Parse(PartialInput.Substring(2)), Instance.transform.position.y, Instance.transform.position.z);
+                            break;
+                        case "ly":
+                            Instance.transform.position = new Vector3(Instance.transform.position.x, float.Parse(PartialInput.Substring(2)), Instance.transform.position.z);
+                            break;
+                        case "lz":
+                            Instance.transform.position = new Vector3(Instance.transform.position.x, Instance.transform.position.y, float.Parse(PartialInput.Substring(2)));
+                            break;
                         case "hs":
                             ID = int.Parse(PartialInput.Substring(2, 2));
                             Instance.GetComponent<BlendshapeLoader>().HairstyleID = ID;
@@ -344,6 +366,9 @@ namespace BrireLor
                                         case "icn":
                                             intQuantity = int.Parse(partialInput2.Substring(3, 2));
                                             Instance.GetComponent<StatisticsManager>().Inventory.GetItemByID(itemID).GetComponentInChildren<InventoryItem>().PhysicalCondition = intQuantity;
+                                            break;
+                                        case "iqt":
+                                            Instance.GetComponent<StatisticsManager>().Inventory.Inventory.Contents[itemID] = int.Parse(partialInput2.Substring(3));
                                             break;
                                         case "ius":
                                             if (partialInput2.Substring(3, 4) == "True")

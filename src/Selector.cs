@@ -31,6 +31,7 @@ namespace BrireLor
         // Update is called once per frame
         void Update()
         {
+            if (InteractInputNewState == false) interacting = false;
             GameObject ActiveCamera = CameraManager.ActiveCamera;
             RaycastHit hit;
 

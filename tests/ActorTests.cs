@@ -53,16 +53,29 @@ namespace BrireLor.Tests
         [Fact]
         public void SaveActor2WritesJsonThatLoadsBack()
         {
-            Statistics stats = scene.Load(sample).GetComponent<StatisticsManager>().Stats;
+            GameObject old = scene.Load(sample);
+            Statistics stats = old.GetComponent<StatisticsManager>().Stats;
             stats.IsPlayer = false;
             stats.MaxHealth = 77;
             stats.FactionRank[4] = 2;
+            stats.SkillValueCategories[1] = new Dictionary<int, int> { [2] = 5 };
+            (old.transform.position, old.transform.eulerAngles) = (new Vector3(4, 1, 2), new Vector3(0, 45, 0));
+            InventoryManager inventory = old.GetComponent<InventoryManager>();
+            (inventory.SelectedItemID, inventory.SelectedAmount) = (1, 2);
+            inventory.AddItem();
+            inventory.ApparrelManager.CurrentlyActiveIDs = new[] { 1 };
 
             scene.ActorLoader.SaveActor2();
             scene.ActorLoader.LoadActor2(true);
 
-            Statistics loaded = scene.ActorLoader.Instance.GetComponent<StatisticsManager>().Stats;
+            GameObject actor = scene.ActorLoader.Instance;
+            Statistics loaded = actor.GetComponent<StatisticsManager>().Stats;
             Assert.True(loaded.IsPlayer);
+            Assert.Equal(2, loaded.FactionRank[4]);
+            Assert.Equal(stats.SkillValueCategories, loaded.SkillValueCategories);
+            Assert.Equal((new Vector3(4, 1, 2), new Vector3(0, 45, 0)), (actor.transform.position, actor.transform.eulerAngles));
+            Assert.Equal(new Dictionary<int, int> { [2] = 4, [3] = 1, [1] = 2 }, actor.GetComponent<InventoryManager>().Inventory.Contents);
+            Assert.Same(actor.GetComponent<InventoryManager>().GetItemByID(1), actor.GetComponent<EquipmentManager>().Slots["Hand"]);
             loaded.InstanceID = stats.InstanceID;
             Assert.Equal(scene.ActorLoader.Input, JsonUtility.ToJson(loaded));
             Assert.Contains("\"MaxHealth\":77", scene.ActorLoader.Input);
@@ -101,6 +114,10 @@ namespace BrireLor.Tests
             Assert.Equal((120, 60, 30, 255), (loadedLooks.HairColorR, loadedLooks.HairColorG, loadedLooks.HairColorB, loadedLooks.HairColorA));
             Assert.Equal(30, actor.GetComponent<InventoryManager>().GetItemByID(2).GetComponent<InventoryItem>().PhysicalCondition);
             Assert.Equal(75, actor.GetComponent<InventoryManager>().GetItemByID(3).GetComponent<InventoryItem>().PhysicalCondition);
+            Assert.Equal(("Anna Berg", "Anna", "Berg"), (actor.name, loaded.FirstName, loaded.LastName));
+            Assert.Equal(new Vector3(10, 0, -3), actor.transform.position);
+            Assert.Equal(new Dictionary<int, int> { [2] = 4, [3] = 1 }, actor.GetComponent<InventoryManager>().Inventory.Contents);
+            Assert.Same(actor.GetComponent<InventoryManager>().GetItemByID(3), actor.GetComponent<EquipmentManager>().Slots["Back"]);
             Assert.True(actor.GetComponentInChildren<Selector>().gameObject.active);
             Assert.DoesNotContain(old, GameObject.sceneObjects);
             Assert.Equal(loaded.InstanceID, scene.ActorLoader.InstanceManager.CurrentPlayerInstanceID);

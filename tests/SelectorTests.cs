@@ -42,6 +42,11 @@ namespace BrireLor.Tests
             Frame(false);
             Frame(true);
             Assert.Equal(2, selector.Inventory.Inventory.Contents[1]);
+
+            Frame(false);
+            scene.Place(0, 1.5f);
+            Frame(true);
+            Assert.Equal(3, selector.Inventory.Inventory.Contents[1]);
         }
 
         [Fact]

@@ -1,6 +1,9 @@
-// Stand-in for the Unity engine: vectors, colours, sprites, the log and JsonUtility.
+// Stand-in for the Unity engine: vectors, colours, sprites, the log, and JsonUtility with its serialization callbacks.
 using System;
+using System.Collections;
+using System.Linq;
 using System.Text.Json;
+using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine
 {
@@ -60,18 +63,38 @@ namespace UnityEngine
         }
     }
 
+    public interface ISerializationCallbackReceiver
+    {
+        void OnBeforeSerialize();
+
+        void OnAfterDeserialize();
+    }
+
+    // As the engine's: dictionaries are left out, and a receiver is called before writing and after reading.
     public static class JsonUtility
     {
-        private static JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+        private static JsonSerializerOptions options = new JsonSerializerOptions
+        {
+            IncludeFields = true,
+            TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { LeaveOutDictionaries } }
+        };
 
         public static T FromJson<T>(string json)
         {
-            return JsonSerializer.Deserialize<T>(json, options);
+            T value = JsonSerializer.Deserialize<T>(json, options);
+            (value as ISerializationCallbackReceiver)?.OnAfterDeserialize();
+            return value;
         }
 
         public static string ToJson(object obj)
         {
+            (obj as ISerializationCallbackReceiver)?.OnBeforeSerialize();
             return JsonSerializer.Serialize(obj, obj.GetType(), options);
+        }
+
+        private static void LeaveOutDictionaries(JsonTypeInfo info)
+        {
+            foreach (JsonPropertyInfo property in info.Properties.Where(p => typeof(IDictionary).IsAssignableFrom(p.PropertyType)).ToList()) info.Properties.Remove(property);
         }
     }
 }
