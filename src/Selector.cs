@@ -42,7 +42,6 @@ namespace BrireLor
                     Selectable selectable = hit.transform.gameObject.GetComponent<Selectable>();
                     if (selectable == null) selectable = hit.transform.gameObject.GetComponentInChildren<Selectable>();
                     if (selectable == null && hit.transform.parent != null) selectable = hit.transform.parent.gameObject.GetComponent<Selectable>();
-                    if (selectable == null && hit.transform.parent != null) selectable = hit.transform.parent.gameObject.GetComponent<Selectable>();
                     if (selectable == null && hit.transform.parent != null && hit.transform.parent.parent != null) selectable = hit.transform.parent.parent.gameObject.GetComponent<Selectable>();
                     if (selectable == null && hit.transform.parent != null && hit.transform.parent.parent != null && hit.transform.parent.parent.parent != null) selectable = hit.transform.parent.parent.parent.gameObject.GetComponent<Selectable>();
                     if (selectable != null && selectable.enabled)
