@@ -211,7 +211,7 @@ namespace BrireLor
             int ID2 = -1;
             string blendshapeString = "";
             int intQuantity = 0;
-            int ID3 = -1;
+            int keyLength = -1;
             float floatQuantity = 0.0f;
             int itemID = -1;
 
@@ -236,45 +236,45 @@ namespace BrireLor
                             else Instance.GetComponent<StatisticsManager>().Stats.SkillValueCategories[ID][ID2] = intQuantity;
                             break;
                         case "ra":
-                            ID3 = PartialInput.IndexOf('_') - 2;
-                            ID = int.Parse(PartialInput.Substring(2, ID3));
-                            intQuantity = int.Parse(PartialInput.Substring(ID3 + 3));
+                            keyLength = PartialInput.IndexOf('_') - 2;
+                            ID = int.Parse(PartialInput.Substring(2, keyLength));
+                            intQuantity = int.Parse(PartialInput.Substring(keyLength + 3));
                             Instance.GetComponent<StatisticsManager>().Stats.RespectForActor[ID] = intQuantity;
                             break;
                         case "aa":
-                            ID3 = PartialInput.IndexOf('_') - 2;
-                            ID = int.Parse(PartialInput.Substring(2, ID3));
-                            intQuantity = int.Parse(PartialInput.Substring(ID3 + 3));
+                            keyLength = PartialInput.IndexOf('_') - 2;
+                            ID = int.Parse(PartialInput.Substring(2, keyLength));
+                            intQuantity = int.Parse(PartialInput.Substring(keyLength + 3));
                             Instance.GetComponent<StatisticsManager>().Stats.AdmirationForActor[ID] = intQuantity;
                             break;
                         case "sa":
-                            ID3 = PartialInput.IndexOf('_') - 2;
-                            ID = int.Parse(PartialInput.Substring(2, ID3));
-                            intQuantity = int.Parse(PartialInput.Substring(ID3 + 3));
+                            keyLength = PartialInput.IndexOf('_') - 2;
+                            ID = int.Parse(PartialInput.Substring(2, keyLength));
+                            intQuantity = int.Parse(PartialInput.Substring(keyLength + 3));
                             Instance.GetComponent<StatisticsManager>().Stats.SuspicionOfActor[ID] = intQuantity;
                             break;
                         case "fr":
-                            ID3 = PartialInput.IndexOf('_') - 2;
-                            ID = int.Parse(PartialInput.Substring(2, ID3));
-                            intQuantity = int.Parse(PartialInput.Substring(ID3 + 3));
+                            keyLength = PartialInput.IndexOf('_') - 2;
+                            ID = int.Parse(PartialInput.Substring(2, keyLength));
+                            intQuantity = int.Parse(PartialInput.Substring(keyLength + 3));
                             Instance.GetComponent<StatisticsManager>().Stats.FactionRank[ID] = intQuantity;
                             break;
                         case "rb":
-                            ID3 = PartialInput.IndexOf('_') - 2;
-                            ID = int.Parse(PartialInput.Substring(2, ID3));
-                            intQuantity = int.Parse(PartialInput.Substring(ID3 + 3));
+                            keyLength = PartialInput.IndexOf('_') - 2;
+                            ID = int.Parse(PartialInput.Substring(2, keyLength));
+                            intQuantity = int.Parse(PartialInput.Substring(keyLength + 3));
                             Instance.GetComponent<StatisticsManager>().Stats.RegionalBounty[ID] = intQuantity;
                             break;
                         case "rf":
-                            ID3 = PartialInput.IndexOf('_') - 2;
-                            ID = int.Parse(PartialInput.Substring(2, ID3));
-                            intQuantity = int.Parse(PartialInput.Substring(ID3 + 3));
+                            keyLength = PartialInput.IndexOf('_') - 2;
+                            ID = int.Parse(PartialInput.Substring(2, keyLength));
+                            intQuantity = int.Parse(PartialInput.Substring(keyLength + 3));
                             Instance.GetComponent<StatisticsManager>().Stats.RegionalFame[ID] = intQuantity;
                             break;
                         case "bs":
-                            ID3 = PartialInput.IndexOf('_') - 2;
-                            blendshapeString = PartialInput.Substring(2, ID3);
-                            floatQuantity = float.Parse(PartialInput.Substring(ID3 + 3));
+                            keyLength = PartialInput.IndexOf('_') - 2;
+                            blendshapeString = PartialInput.Substring(2, keyLength);
+                            floatQuantity = float.Parse(PartialInput.Substring(keyLength + 3));
                             Instance.GetComponent<BlendshapeLoader>().Blendshapes[blendshapeString] = floatQuantity;
                             break;
                         case "pl":
