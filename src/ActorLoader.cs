@@ -74,7 +74,7 @@ namespace BrireLor
             statsManager.Inventory.ApparrelManager.CurrentlyActiveIDs = stats.ActiveInventoryItemIDs.ToArray();
             statsManager.Inventory.ApparrelManager.UpdateApparrel();
             statsManager.Stats.InstanceID = InstanceManager.GenerateInstanceID();
-            Instance.gameObject.name = statsManager.Stats.FirstName + " " + statsManager.Stats.LastName;
+            Instance.name = statsManager.Stats.FirstName + " " + statsManager.Stats.LastName;
             InstanceManager.AddInstance(statsManager.Stats.InstanceID, Instance);
         }
 
@@ -95,8 +95,7 @@ namespace BrireLor
             stats.InventoryItemIDs = new List<int>(inventory.Inventory.Contents.Keys);
             stats.InventoryItemQuantities = new List<int>(inventory.Inventory.Contents.Values);
             stats.ActiveInventoryItemIDs = new List<int>(inventory.ApparrelManager.CurrentlyActiveIDs);
-            string saveText = JsonUtility.ToJson(stats);
-            Input = saveText;
+            Input = JsonUtility.ToJson(stats);
         }
 
         public void SaveActor()
@@ -161,7 +160,7 @@ namespace BrireLor
                 save = Instance.GetComponentInChildren<BlendshapeLoader>().Blendshapes[name].ToString();
                 saveText += "bs" + name + "_" + save + "/";
             }
-            saveText += $"pl{IsPlayer.ToString()}/";
+            saveText += $"pl{IsPlayer}/";
             saveText += "lx" + Instance.transform.position.x.ToString("00000") + "/";
             saveText += "ly" + Instance.transform.position.y.ToString("00000") + "/";
             saveText += "lz" + Instance.transform.position.z.ToString("00000") + "/";
@@ -181,7 +180,7 @@ namespace BrireLor
                 if (idAndQuantity.Key != 0)
                 {
                     saveText += "iid" + idAndQuantity.Key.ToString("00");
-                    saveText += "-icn" + Instance.GetComponentInChildren<StatisticsManager>().Inventory.GetItemByID(idAndQuantity.Key).GetComponent<InventoryItem>().PhysicalCondition.ToString("00"); ;
+                    saveText += "-icn" + Instance.GetComponentInChildren<StatisticsManager>().Inventory.GetItemByID(idAndQuantity.Key).GetComponent<InventoryItem>().PhysicalCondition.ToString("00");
                     saveText += "-iqt" + idAndQuantity.Value;
                     saveText += "-ius" + (System.Array.IndexOf(Instance.GetComponentInChildren<StatisticsManager>().Inventory.ApparrelManager.CurrentlyActiveIDs, idAndQuantity.Key) >= 0).ToString();
                     saveText += "-/";

@@ -82,8 +82,6 @@ namespace UnityEngine
 
         public Transform transform { get; }
 
-        public GameObject gameObject => this;
-
         public T GetComponent<T>()
         {
             return components.OfType<T>().FirstOrDefault();
