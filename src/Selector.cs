@@ -59,7 +59,6 @@ namespace BrireLor
                                 selectable.Activate(Inventory);
                             }
                         }
-                        else interacting = false;
                     }
                     else
                     {
