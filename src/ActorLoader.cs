@@ -182,7 +182,7 @@ namespace BrireLor
                     saveText += "iid" + idAndQuantity.Key.ToString("00");
                     saveText += "-icn" + Instance.GetComponentInChildren<StatisticsManager>().Inventory.GetItemByID(idAndQuantity.Key).GetComponent<InventoryItem>().PhysicalCondition.ToString("00");
                     saveText += "-iqt" + idAndQuantity.Value;
-                    saveText += "-ius" + (System.Array.IndexOf(Instance.GetComponentInChildren<StatisticsManager>().Inventory.ApparrelManager.CurrentlyActiveIDs, idAndQuantity.Key) >= 0).ToString();
+                    saveText += "-ius" + (System.Array.IndexOf(Instance.GetComponentInChildren<StatisticsManager>().Inventory.ApparrelManager.CurrentlyActiveIDs, idAndQuantity.Key) >= 0);
                     saveText += "-/";
                 }
             }
